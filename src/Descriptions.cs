@@ -4,6 +4,12 @@ using System.Linq;
 
 namespace ZWTraffic.Base
 {
+    /// <summary>Szablon opisu: atrybuty bloku opisu.</summary>
+    public interface IDescriptionTemplate
+    {
+        IReadOnlyList<DescriptionField> Attributes { get; }
+    }
+
     /// <summary>
     /// Pole opisu: tag atrybutu, prompt dialogu i wartosc domyslna.
     /// Prompt moze zawierac tokeny rozpoczynajace sie od "@".

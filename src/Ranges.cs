@@ -4,6 +4,14 @@ using Library;
 
 namespace ZWTraffic.Base
 {
+    /// <summary>Zakres wzdluz osi: dystans poczatku i konca.</summary>
+    public interface IRangeProvider
+    {
+        double StartDist { get; }
+
+        double EndDist { get; }
+    }
+
     public static class RangeProviderExtensions
     {
         /// <summary>

@@ -12,6 +12,11 @@ namespace ZWTraffic.Base
 	{
 		protected Config _config;
 		
+		public Settings(ISettingsReader reader)
+		{
+			_config = reader.Settings;
+		}
+		
 		/// <summary>
 		/// Example: DWG_Scale 0.5 gives 500. A missing key gives 0.
 		/// </summary>

@@ -3,6 +3,25 @@ using System.Collections.Generic;
 
 namespace ZWTraffic.Base.Descriptions
 {
+    /// <summary>Rola atrybutu opisu; User to zwykly tekst uzytkownika.</summary>
+    public enum AttributeRole
+    {
+        User,
+        State,
+        Length,
+        Area,
+        Symbol,
+        AreaPerMeter
+    }
+
+    /// <summary>Dostawca wartosci atrybutu dla jednej roli.</summary>
+    public interface IAttributeValueProvider
+    {
+        AttributeRole Role { get; }
+
+        string GetValue(DescriptionField attribute);
+    }
+
     /// <summary>
     /// Rozpoznaje rolę atrybutu opisu w dwóch kanałach:
     /// * tokeny @ w prompcie atrybutu (@State, @Length, ...) - sprawdzane najpierw;
@@ -19,14 +38,15 @@ namespace ZWTraffic.Base.Descriptions
 
         /// <summary>
         /// Tokens match anywhere in the prompt, ignoring case.
+        /// They are checked in this order, so @AreaPerMeter stands before @Area, which it contains.
         /// </summary>
         private readonly Dictionary<string, AttributeRole> _tokens = new Dictionary<string, AttributeRole>(StringComparer.OrdinalIgnoreCase)
         {
             { StateToken, AttributeRole.State },
             { LengthToken, AttributeRole.Length },
+            { AreaPerMeterToken, AttributeRole.AreaPerMeter },
             { AreaToken, AttributeRole.Area },
-            { SymbolToken, AttributeRole.Symbol },
-            { AreaPerMeterToken, AttributeRole.AreaPerMeter }
+            { SymbolToken, AttributeRole.Symbol }
         };
 
         /// <summary>

@@ -3,6 +3,14 @@ using Library;
 
 namespace ZWTraffic.Base.Geometry
 {
+    /// <summary>Os, wzdluz ktorej mierzone sa dystanse.</summary>
+    public interface ICurveAxis
+    {
+        double Length { get; }
+
+        double GetDistAtPoint(Point point);
+    }
+
     /// <summary>
     /// Oś prostoliniowa między dwoma punktami.
     /// </summary>

@@ -4,6 +4,13 @@ using System.Linq;
 
 namespace ZWTraffic.Base.Linetypes
 {
+    /// <summary>Rodzaj konca linii: wolny lub zwiazany z sasiadem.</summary>
+    public enum EndKind
+    {
+        Free,
+        Bound
+    }
+
     /// <summary>
     /// Kandydat na sasiada konca linii: odleglosc i roznica kata.
     /// </summary>

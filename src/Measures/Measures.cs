@@ -29,6 +29,16 @@ namespace ZWTraffic.Base.Measures
         public double AreaPerMeter { get; }
     }
 
+    public interface ILengthCalculator
+    {
+        double Length(MarkingMeasure measure);
+    }
+
+    public interface IAreaCalculator
+    {
+        double Area(MarkingMeasure measure, double length);
+    }
+
     public class PolylineLengthCalculator : ILengthCalculator
     {
         public double Length(MarkingMeasure measure)

@@ -3,6 +3,14 @@ using System.Linq;
 
 namespace ZWTraffic.Base.Services
 {
+    /// <summary>Dostawca tekstu: biezacy tekst i wartosci do wyboru.</summary>
+    public interface ITextsProvider
+    {
+        string Text { get; set; }
+
+        IEnumerable<string> GetAvailableValues();
+    }
+
     public class TextSelectorFromList : ITextsProvider
     {
         public TextSelectorFromList(List<string> values)
