@@ -26,9 +26,8 @@ namespace ZWTraffic.Base
 				{
 					String[] column = currentLine.Split(new char[]{'\t'});
 					// Only lines with exactly two tab-separated columns are kept. A repeated key
-					// makes Add throw, the error is only logged, and the remaining lines are not
-					// read.
-					if (column.Length == 2) _cfg.Add(column[0], column[1]);
+					// takes the value of its last line.
+					if (column.Length == 2) _cfg[column[0]] = column[1];
 				}
 			} catch (Exception e) {if (Log != null) Log.Print(e.Message);}
 		}
