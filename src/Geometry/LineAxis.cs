@@ -66,11 +66,11 @@ namespace ZWTraffic.Base.Geometry
 
             // The distance is clamped to [0, Length] and then turned into a ratio. Z is
             // interpolated along with X and Y.
-            double length2 = Math.Max(0, Math.Min(length, dist)) / length;
+            double ratio = Math.Max(0, Math.Min(length, dist)) / length;
             return new Point(
-                Start.X + (End.X - Start.X) * length2,
-                Start.Y + (End.Y - Start.Y) * length2,
-                Start.Z + (End.Z - Start.Z) * length2);
+                Start.X + (End.X - Start.X) * ratio,
+                Start.Y + (End.Y - Start.Y) * ratio,
+                Start.Z + (End.Z - Start.Z) * ratio);
         }
 
         public double GetAngleAtDist(double dist)
