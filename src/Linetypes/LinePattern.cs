@@ -93,8 +93,8 @@ namespace ZWTraffic.Base.Linetypes
         public static double NormalizeAngle(double angle)
         {
             // 180 stopni to ten sam kierunek - normalizacja do [0; 90]
-            double angle2 = Math.Abs(angle) % Math.PI;
-            return angle2 > Math.PI / 2 ? Math.PI - angle2 : angle2;
+            double reduced = Math.Abs(angle) % Math.PI;
+            return reduced > Math.PI / 2 ? Math.PI - reduced : reduced;
         }
     }
 
