@@ -31,19 +31,19 @@ namespace ZWTraffic.Base
 		{
 			string[] lines = File.ReadAllLines(path);
 		
-			_cfgs = new Config("_");
+			_config = new Config("_");
 			foreach (var line in lines)
 			{
 				// A value that contains "=" splits into more than two parts, so that line is
 				// skipped.
 				List<string> param = line.Split("=".ToCharArray()).ToList();
-				if (param.Count == 2) _cfgs.Set(param[0], param[1]);
+				if (param.Count == 2) _config.Set(param[0], param[1]);
 			}
 		}
 		
-		private Config _cfgs;
+		private Config _config;
 		
-		public Config Settings => _cfgs;
+		public Config Settings => _config;
 	}
 	
 	public class DefaultSettings: ISettingsReader
